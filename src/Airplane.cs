@@ -60,8 +60,8 @@ public class Airplane : MonoBehaviour {
 
     // firebase related
     private string fb_test_node_string = "https://scores-demo.example/g002_air_fighter/1_test";
-    private string fb_whole_score_node_string = "https://scores-demo.example/g002_air_fighter/3_whole_score";
-    private string fb_player_score_node_string = "https://scores-demo.example/g002_air_fighter/4_player_score";
+    private string fb_whole_score_node_string = "https://scores-db.example/g002_air_fighter/3_whole_score";
+    private string fb_player_score_node_string = "https://scores-db.example/g002_air_fighter/4_player_score";
 
     private IFirebase fb_test_node;
     private IFirebase fb_whole_score_node;

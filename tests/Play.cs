@@ -1,6 +1,8 @@
 // Each test starts the program fresh: empty scene, stored preferences and database, the example's scenes registered.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,5 +38,59 @@ public abstract class Play
 		node.ValueUpdated += heard;
 		node.ValueUpdated -= heard;
 		return snapshot;
+	}
+
+	/// <summary>
+	/// Stores a node's best and recent lists as the scripts write them: strings under best/1..5 and current/1..5.
+	/// </summary>
+	protected static void store(string node, int[] best, int[] current)
+	{
+		Func<int[], Dictionary<string, object>> list = scores => scores.Select((score, i) => (i, score)).ToDictionary(e => "" + (e.i + 1), e => (object)("" + e.score));
+		Firebase.CreateNew(db + node).SetValue(new Dictionary<string, object> { ["best"] = list(best), ["current"] = list(current) });
+	}
+
+	protected static string[] list(DataSnapshot node, string name) => new[] { "1", "2", "3", "4", "5" }.Select(i => node.Child(name).Child(i).StringValue).ToArray();
+
+	protected static void start_round()
+	{
+		Engine.load("Main");
+		run("wait 0.02", "tap Start_Button", "wait 0.02");
+	}
+
+	/// <summary>
+	/// Runs frames until a live object has that name.
+	/// </summary>
+	protected static GameObject wait_for(string name)
+	{
+		for (int n = 0; GameObject.Find(name) == null && n < 5000; n++) Engine.frame();
+		return Assert.IsType<GameObject>(GameObject.Find(name));
+	}
+
+	/// <summary>
+	/// Three missiles kill the first bubble's enemy part, and the player takes the item it leaves: 30 points.
+	/// </summary>
+	protected static void kill_bubble()
+	{
+		wait_for("Enemy_item");
+		run("wait 0.02", "tap Left_key");
+		for (int i = 0; i < 3; i++)
+		{
+			wait_for("Cat_Missile(Clone)");
+			run("hit Cat_Missile(Clone) Enemy_item");
+		}
+		run("enter Player Item");
+	}
+
+	/// <summary>
+	/// A round in which the player earns 60 points, then touches a bubble's enemy part.
+	/// </summary>
+	protected static void die_at_60()
+	{
+		start_round();
+		kill_bubble();
+		kill_bubble();
+		Assert.Equal(60, GameManager.Score);
+		wait_for("Enemy_item");
+		run("hit Player Enemy_item");
 	}
 }
