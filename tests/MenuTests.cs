@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -35,5 +36,49 @@ public class MenuTests : Play
 		Assert.Equal(new[] { "50", "40", "30", "30", "50", "40" }, new[] {
 			text("UI_my_score_best_1"), text("UI_my_score_best_2"), text("UI_my_score_best_3"),
 			text("UI_my_score_current_1"), text("UI_my_score_current_2"), text("UI_my_score_current_3") });
+	}
+
+	[Fact]
+	public void First_launch_pushes_an_ID_and_later_launches_write_the_time_under_it()
+	{
+		Engine.load("Main");
+		run("wait 0.02");
+		string me = PlayerPrefs.GetString("myID", "none");
+		Assert.NotEqual("none", me);
+		Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d:\d{4} ", read(db + "2_ID/" + me).StringValue);
+
+		Engine.load("Main");
+		run("wait 0.02");
+		Assert.Equal(me, PlayerPrefs.GetString("myID", "none"));
+		string[] writes = lines().Where(line => line.StartsWith("firebase: " + db + "2_ID")).ToArray();
+		Assert.Equal(2, writes.Length);
+		Assert.All(writes, line => Assert.StartsWith("firebase: " + db + "2_ID/" + me + " = ", line));
+	}
+
+	[Fact]
+	public void Start_button_removes_the_banner_and_loads_the_round()
+	{
+		Engine.load("Main");
+		run("wait 0.02");
+		printed.GetStringBuilder().Clear();
+		run("tap Start_Button", "wait 0.02");
+
+		Assert.Equal("ads: banner destroyed", lines()[0]);
+		Assert.Null(GameObject.Find("Main"));
+		Assert.NotNull(GameObject.Find("GameManager"));
+	}
+
+	[Fact]
+	public void Back_key_shows_the_interstitial_and_quits_when_it_closes()
+	{
+		Engine.load("Main");
+		run("wait 0.1");
+		Assert.Equal(new[] { "ads: banner loaded at Top", "ads: interstitial loaded" }, lines().Where(line => line.StartsWith("ads:")));
+		Assert.False(Engine.quit);
+
+		printed.GetStringBuilder().Clear();
+		run("key escape", "wait 1");
+		Assert.True(Engine.quit);
+		Assert.Equal(new[] { "ads: interstitial shown", "ads: interstitial closed", "ads: banner destroyed", "ads: interstitial destroyed" }, lines());
 	}
 }

@@ -28,6 +28,8 @@ public abstract class Play
 		foreach (string command in commands) Host.run(command);
 	}
 
+	protected string[] lines() => printed.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
+
 	protected static string text(string label) => GameObject.Find(label).GetComponent<UILabel>().text;
 
 	protected static DataSnapshot read(string url)
@@ -51,10 +53,13 @@ public abstract class Play
 
 	protected static string[] list(DataSnapshot node, string name) => new[] { "1", "2", "3", "4", "5" }.Select(i => node.Child(name).Child(i).StringValue).ToArray();
 
+	/// <summary>
+	/// Launches the menu and starts a round, which then has had its first frame.
+	/// </summary>
 	protected static void start_round()
 	{
 		Engine.load("Main");
-		run("wait 0.02", "tap Start_Button", "wait 0.02");
+		run("wait 0.02", "tap Start_Button", "wait 0.04");
 	}
 
 	/// <summary>

@@ -15,4 +15,18 @@ public class ScoreTests : Play
 			text("UI_whole_score_best_1"), text("UI_whole_score_best_2"), text("UI_whole_score_best_3"), text("UI_whole_score_best_4"), text("UI_whole_score_best_5"),
 			text("UI_whole_score_current_1"), text("UI_whole_score_current_2"), text("UI_whole_score_current_3"), text("UI_whole_score_current_4"), text("UI_whole_score_current_5") });
 	}
+
+	[Fact]
+	public void A_death_inserts_the_score_into_the_best_lists_and_puts_it_first_in_the_recent_ones()
+	{
+		PlayerPrefs.SetString("myID", "me");
+		store("3_whole_score", new[] { 90, 70, 50, 30, 10 }, new[] { 5, 4, 3, 2, 1 });
+		store("4_player_score/me", new[] { 90, 70, 50, 30, 10 }, new[] { 15, 14, 13, 12, 11 });
+		die_at_60();
+
+		Assert.Equal(new[] { "90", "70", "60", "50", "30" }, list(read(db + "3_whole_score"), "best"));
+		Assert.Equal(new[] { "60", "5", "4", "3", "2" }, list(read(db + "3_whole_score"), "current"));
+		Assert.Equal(new[] { "90", "70", "60", "50", "30" }, list(read(db + "4_player_score/me"), "best"));
+		Assert.Equal(new[] { "60", "15", "14", "13", "12" }, list(read(db + "4_player_score/me"), "current"));
+	}
 }
