@@ -7,7 +7,7 @@ using UnityEngine;
 public static class Host
 {
 	// each button's press, as the scene wires it: the component and its method
-	static readonly Dictionary<UIButton, (Component target, string method)> clicks = new Dictionary<UIButton, (Component, string)>();
+	static readonly Dictionary<string, (Component target, string method)> clicks = new Dictionary<string, (Component, string)>();
 
 	public static void register_scenes()
 	{
@@ -35,13 +35,9 @@ public static class Host
 	static void tap(string name)
 	{
 		GameObject button = Engine.find(name);
-		if (button == null || button.GetComponent<UIButton>() == null) Console.WriteLine("no button named " + name);
+		if (button == null || !clicks.TryGetValue(name, out var click)) Console.WriteLine("no button named " + name);
 		else if (!button.activeInHierarchy) Console.WriteLine(name + " is not active: not pressed");
-		else
-		{
-			var (target, method) = clicks[button.GetComponent<UIButton>()];
-			target.gameObject.SendMessage(method);
-		}
+		else click.target.gameObject.SendMessage(click.method);
 	}
 
 	// each of the two gets the message with the other
@@ -81,7 +77,7 @@ public static class Host
 		foreach (string list in new[] { "my_score_best_", "my_score_current_", "whole_score_best_", "whole_score_current_" })
 			for (int i = 1; i <= (list.StartsWith("my") ? 3 : 5); i++) wire(main, "UI_" + list + i);
 		wire(main, "Start_Button");
-		clicks[main.Start_Button] = (main, "load_play_scene");
+		clicks["Start_Button"] = (main, "load_play_scene");
 	}
 
 	static void build_game()
@@ -89,7 +85,7 @@ public static class Host
 		var manager = add<GameManager>("GameManager");
 		wire(manager, "Bar_score");
 		wire(manager, "Main_Button");
-		clicks[manager.Main_Button] = (manager, "finish_scene");
+		clicks["Main_Button"] = (manager, "finish_scene");
 		manager.Enemy_Bubble_Item = bubble();
 		manager.Enemy_Bullet = Engine.prefab(add<Enemy_missile>("Enemy_Bullet").gameObject);
 		manager.Enemy_Boss = boss();
@@ -102,8 +98,8 @@ public static class Host
 		wire(player, "Game_end_score");
 		wire(player, "Score_window");
 		player.Main_Button = manager.Main_Button;
-		clicks[player.Left_key] = (player, "Left_key_touch");
-		clicks[player.Right_key] = (player, "Right_key_touch");
+		clicks["Left_key"] = (player, "Left_key_touch");
+		clicks["Right_key"] = (player, "Right_key_touch");
 		var missile = add<Missile>("Cat_Missile");
 		missile.gameObject.AddComponent<Missile_life>();
 		player.Cat_Missile = Engine.prefab(missile.gameObject);

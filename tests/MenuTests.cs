@@ -5,13 +5,6 @@ using Xunit;
 
 public class MenuTests : Play
 {
-	// records a label's text when the scene's Start calls have run, before any frame's update
-	class Peek : MonoBehaviour
-	{
-		public static string seen;
-		void Start() { seen = text("UI_whole_score_best_1"); }
-	}
-
 	[Fact]
 	public void Scoreboard_shows_stored_lists_with_a_missing_entry_as_0()
 	{
@@ -19,10 +12,8 @@ public class MenuTests : Play
 			["best"] = new Dictionary<string, object> { ["1"] = "900", ["2"] = "800", ["3"] = "700", ["4"] = "600" },
 			["current"] = new Dictionary<string, object> { ["1"] = "100", ["2"] = "200", ["3"] = "300", ["4"] = "400", ["5"] = "500" } });
 		Engine.load("Main");
-		GameObject.Find("Main").AddComponent<Peek>();
+		Assert.Equal("Loading...", text("UI_whole_score_best_1"));
 		run("wait 0.02");
-
-		Assert.Equal("Loading...", Peek.seen);
 		Assert.Equal(new[] { "900", "800", "700", "600", "0", "100", "200", "300", "400", "500", "0", "0", "0" }, new[] {
 			text("UI_whole_score_best_1"), text("UI_whole_score_best_2"), text("UI_whole_score_best_3"), text("UI_whole_score_best_4"), text("UI_whole_score_best_5"),
 			text("UI_whole_score_current_1"), text("UI_whole_score_current_2"), text("UI_whole_score_current_3"), text("UI_whole_score_current_4"), text("UI_whole_score_current_5"),

@@ -22,7 +22,8 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 		/// <summary>
-		/// Every object of the scene goes, then the scene's builder makes the new one.
+		/// Every object of the scene goes, then the scene's builder makes the new one, which is awake and started
+		/// before any input reaches it.
 		/// </summary>
 		public static void load(string scene)
 		{
@@ -30,6 +31,7 @@ namespace UnityEngine
 			objects.Clear();
 			coroutines.Clear();
 			scenes[scene]();
+			begin(behaviours());
 		}
 
 		/// <summary>
@@ -71,9 +73,8 @@ namespace UnityEngine
 			now += Time.deltaTime;
 			Input.down.UnionWith(Input.pressed);
 			Input.pressed.Clear();
-			List<MonoBehaviour> all = live().SelectMany(go => go.components).OfType<MonoBehaviour>().ToList();
-			foreach (MonoBehaviour b in all) if (!b.awake && runs(b)) { b.awake = true; call(b, "Awake"); }
-			foreach (MonoBehaviour b in all) if (!b.started && b.enabled && runs(b)) { b.started = true; call(b, "Start"); }
+			List<MonoBehaviour> all = behaviours();
+			begin(all);
 			foreach (MonoBehaviour b in all) if (b.started && b.enabled && runs(b)) call(b, "FixedUpdate");
 			foreach (MonoBehaviour b in all) if (b.started && b.enabled && runs(b)) call(b, "Update");
 			foreach (Coroutine c in coroutines.ToArray()) if (c.wake <= now + 1e-6 && !c.owner.gameObject.destroyed) c.step();
@@ -101,6 +102,15 @@ namespace UnityEngine
 			level = null;
 			Input.pressed.Clear();
 			Random.numbers = new System.Random(0);
+		}
+
+		static List<MonoBehaviour> behaviours() => live().SelectMany(go => go.components).OfType<MonoBehaviour>().ToList();
+
+		// components not yet awake get Awake, then those not yet started get Start
+		static void begin(List<MonoBehaviour> all)
+		{
+			foreach (MonoBehaviour b in all) if (!b.awake && runs(b)) { b.awake = true; call(b, "Awake"); }
+			foreach (MonoBehaviour b in all) if (!b.started && b.enabled && runs(b)) { b.started = true; call(b, "Start"); }
 		}
 
 		static bool runs(MonoBehaviour b) => !b.gameObject.destroyed && b.gameObject.activeInHierarchy;

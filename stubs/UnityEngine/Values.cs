@@ -32,8 +32,6 @@ namespace UnityEngine
 	/// </summary>
 	public struct Quaternion
 	{
-		public float x, y, z, w;
-
-		public static Quaternion identity => new Quaternion { w = 1 };
+		public static Quaternion identity => new Quaternion();
 	}
 }
