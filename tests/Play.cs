@@ -59,7 +59,7 @@ public abstract class Play
 	protected static void start_round()
 	{
 		Engine.load("Main");
-		run("wait 0.02", "tap Start_Button", "wait 0.04");
+		run("tap Start_Button", "wait 0.04");
 	}
 
 	/// <summary>
