@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,25 +7,18 @@ public class MenuTests : Play
 	[Fact]
 	public void Scoreboard_shows_stored_lists_with_a_missing_entry_as_0()
 	{
-		Firebase.CreateNew(db + "3_whole_score").SetValue(new Dictionary<string, object> {
-			["best"] = new Dictionary<string, object> { ["1"] = "900", ["2"] = "800", ["3"] = "700", ["4"] = "600" },
-			["current"] = new Dictionary<string, object> { ["1"] = "100", ["2"] = "200", ["3"] = "300", ["4"] = "400", ["5"] = "500" } });
+		store("3_whole_score", new[] { 900, 800, 700, 600 }, new[] { 100, 200, 300, 400, 500 });
 		Engine.load("Main");
 		Assert.Equal("Loading...", text("UI_whole_score_best_1"));
 		run("wait 0.02");
-		Assert.Equal(new[] { "900", "800", "700", "600", "0", "100", "200", "300", "400", "500", "0", "0", "0" }, new[] {
-			text("UI_whole_score_best_1"), text("UI_whole_score_best_2"), text("UI_whole_score_best_3"), text("UI_whole_score_best_4"), text("UI_whole_score_best_5"),
-			text("UI_whole_score_current_1"), text("UI_whole_score_current_2"), text("UI_whole_score_current_3"), text("UI_whole_score_current_4"), text("UI_whole_score_current_5"),
-			text("UI_my_score_best_1"), text("UI_my_score_current_1"), text("UI_my_score_current_3") });
+		Assert.Equal(new[] { "900", "800", "700", "600", "0" }, labels("whole_score_best_", 5));
+		Assert.Equal(new[] { "100", "200", "300", "400", "500" }, labels("whole_score_current_", 5));
+		Assert.Equal(new[] { "0", "0", "0", "0", "0", "0" }, labels("my_score_best_", 3).Concat(labels("my_score_current_", 3)));
 
 		string me = PlayerPrefs.GetString("myID", "none");
-		Firebase.CreateNew(db + "4_player_score/" + me).SetValue(new Dictionary<string, object> {
-			["best"] = new Dictionary<string, object> { ["1"] = "50", ["2"] = "40", ["3"] = "30" },
-			["current"] = new Dictionary<string, object> { ["1"] = "30", ["2"] = "50", ["3"] = "40" } });
+		store("4_player_score/" + me, new[] { 50, 40, 30 }, new[] { 30, 50, 40 });
 		run("wait 0.02");
-		Assert.Equal(new[] { "50", "40", "30", "30", "50", "40" }, new[] {
-			text("UI_my_score_best_1"), text("UI_my_score_best_2"), text("UI_my_score_best_3"),
-			text("UI_my_score_current_1"), text("UI_my_score_current_2"), text("UI_my_score_current_3") });
+		Assert.Equal(new[] { "50", "40", "30", "30", "50", "40" }, labels("my_score_best_", 3).Concat(labels("my_score_current_", 3)));
 	}
 
 	[Fact]

@@ -32,6 +32,11 @@ public abstract class Play
 
 	protected static string text(string label) => GameObject.Find(label).GetComponent<UILabel>().text;
 
+	/// <summary>
+	/// The texts of a scoreboard list's labels, UI_LIST1 to UI_LISTcount.
+	/// </summary>
+	protected static string[] labels(string list, int count) => Enumerable.Range(1, count).Select(i => text("UI_" + list + i)).ToArray();
+
 	protected static DataSnapshot read(string url)
 	{
 		DataSnapshot snapshot = null;

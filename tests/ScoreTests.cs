@@ -11,9 +11,8 @@ public class ScoreTests : Play
 		run("wait 2", "tap Main_Button", "wait 0.04");
 
 		Assert.Equal(new[] { "60", "60" }, new[] { text("UI_my_score_best_1"), text("UI_my_score_current_1") });
-		Assert.Equal(new[] { "90", "70", "60", "50", "30", "60", "5", "4", "3", "2" }, new[] {
-			text("UI_whole_score_best_1"), text("UI_whole_score_best_2"), text("UI_whole_score_best_3"), text("UI_whole_score_best_4"), text("UI_whole_score_best_5"),
-			text("UI_whole_score_current_1"), text("UI_whole_score_current_2"), text("UI_whole_score_current_3"), text("UI_whole_score_current_4"), text("UI_whole_score_current_5") });
+		Assert.Equal(new[] { "90", "70", "60", "50", "30" }, labels("whole_score_best_", 5));
+		Assert.Equal(new[] { "60", "5", "4", "3", "2" }, labels("whole_score_current_", 5));
 	}
 
 	[Fact]
