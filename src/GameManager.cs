@@ -83,12 +83,16 @@ public class GameManager : MonoBehaviour
         stage_up(time_play);
       }
 
-      // finish this scene if meeting current conditioin
-      if(Input.GetKeyDown(KeyCode.Escape)) finish_scene();
-
         updateScore ();
 
             
+  }
+
+  void Update ( )
+  {
+      // Read here, once a rendered frame: FixedUpdate may miss a key-down or see it twice.
+      // finish this scene if meeting current conditioin
+      if(Input.GetKeyDown(KeyCode.Escape)) finish_scene();
   }
 
   void finish_scene() {

@@ -69,6 +69,17 @@ public class Main : MonoBehaviour {
 
 	void FixedUpdate () 
 	{
+		// show_score is polled from both FixedUpdate and Update; the flag keeps a second call in
+		// the same frame from repeating the work.
+		if( updateScoreNeeded )
+		{
+			show_score();
+		}
+	}
+
+	void Update () 
+	{
+		// Read here, once a rendered frame: FixedUpdate may miss a key-down or see it twice.
 		// The back key shows the interstitial if it has loaded. Closing the ad quits through
 		// HandleOnAdClosed; otherwise the app quits at once.
 		if( Input.GetKeyDown(KeyCode.Escape) )
@@ -83,16 +94,6 @@ public class Main : MonoBehaviour {
 			}
 		}
 
-		// show_score is polled from both FixedUpdate and Update; the flag keeps a second call in
-		// the same frame from repeating the work.
-		if( updateScoreNeeded )
-		{
-			show_score();
-		}
-	}
-
-	void Update () 
-	{
 		if( updateScoreNeeded )
 		{
 			show_score();

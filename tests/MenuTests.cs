@@ -59,8 +59,10 @@ public class MenuTests : Play
 		Assert.Equal(new[] { "ads: banner loaded at Top", "ads: interstitial loaded" }, lines().Where(line => line.StartsWith("ads:")));
 		Assert.False(Engine.quit);
 
+		// one press in a slow frame that holds two physics steps
 		printed.GetStringBuilder().Clear();
-		run("key escape", "wait 1");
+		Engine.press(KeyCode.Escape);
+		Engine.frame(2);
 		Assert.True(Engine.quit);
 		Assert.Equal(new[] { "ads: interstitial shown", "ads: interstitial closed", "ads: banner destroyed", "ads: interstitial destroyed" }, lines());
 	}

@@ -182,7 +182,10 @@ public class RoundTests : Play
 				run("hit Player Enemy_item", "wait 2");
 			}
 			printed.GetStringBuilder().Clear();
-			run(round == 2 ? "tap Main_Button" : "key escape", "wait 0.04");
+			run(round == 2 ? "tap Main_Button" : "key escape");
+			// in round 3 the key's frame comes before the next physics step
+			Engine.frame(round == 3 ? 0 : 1);
+			run("wait 0.02");
 			string[] leaving = round < 5 ? new[] { "ads: banner destroyed", "ads: interstitial destroyed" }
 				: new[] { "ads: banner destroyed", "ads: interstitial shown", "ads: interstitial closed", "ads: interstitial destroyed" };
 			Assert.Equal(leaving, lines().Take(leaving.Length));

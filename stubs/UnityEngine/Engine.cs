@@ -65,17 +65,19 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// 0.02 s: Awake, then Start, then FixedUpdate and Update, then the coroutines whose wait is over;
-		/// at its end the destroyed objects leave and a level that was asked for is loaded.
+		/// 0.02 s: Awake, then Start, then FixedUpdate once a physics step and Update, then the coroutines whose wait is over;
+		/// at its end the destroyed objects leave and a level that was asked for is loaded. A rendered frame holds one
+		/// physics step here; as in Unity, a fast one may hold none and a slow one several.
 		/// </summary>
-		public static void frame()
+		public static void frame(int steps = 1)
 		{
 			now += Time.deltaTime;
 			Input.down.UnionWith(Input.pressed);
 			Input.pressed.Clear();
 			List<MonoBehaviour> all = behaviours();
 			begin(all);
-			foreach (MonoBehaviour b in all) if (b.started && b.enabled && runs(b)) call(b, "FixedUpdate");
+			for (int step = 0; step < steps; step++)
+				foreach (MonoBehaviour b in all) if (b.started && b.enabled && runs(b)) call(b, "FixedUpdate");
 			foreach (MonoBehaviour b in all) if (b.started && b.enabled && runs(b)) call(b, "Update");
 			foreach (Coroutine c in coroutines.ToArray()) if (c.wake <= now + 1e-6 && !c.owner.gameObject.destroyed) c.step();
 			coroutines.RemoveAll(c => c.done || c.owner.gameObject.destroyed);
