@@ -68,6 +68,7 @@ public class Airplane : MonoBehaviour {
     private IFirebase fb_my_score_node;
     private string myID;
     private bool isNetworkOK = false;
+    private bool isMyScoreOK = false;
 
     void Awake( )
     {
@@ -281,6 +282,8 @@ public class Airplane : MonoBehaviour {
         my_score_current_3 = get_score(e, "current", "3");
         my_score_current_4 = get_score(e, "current", "4");
         my_score_current_5 = get_score(e, "current", "5");
+
+        isMyScoreOK = true;
     }
 
     /// <summary>
@@ -299,11 +302,13 @@ public class Airplane : MonoBehaviour {
     }
 
     public void write_score(int score) {
-        // With no overall snapshot received, nothing is written, so the zero-filled local fields
-        // never replace the stored lists.
+        // With no overall snapshot received, nothing is written, and the personal lists wait for
+        // their own snapshot, so the zero-filled local fields never replace the stored lists.
         if( isNetworkOK ) {
-            calc_my_score(score);
-            write_my_score();
+            if( isMyScoreOK ) {
+                calc_my_score(score);
+                write_my_score();
+            }
 
             calc_whole_score(score);
             write_whole_score();
