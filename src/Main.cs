@@ -33,6 +33,7 @@ public class Main : MonoBehaviour {
 
 	private IFirebase fb_id_node;
 	private IFirebase fb_whole_score_node, fb_my_score_node;
+	private EventHandler<ChangedEventArgs> whole_score_listener, my_score_listener;
 
 	
 	// admob
@@ -172,13 +173,13 @@ public class Main : MonoBehaviour {
 		Debug.Log("init_fb_node");
 
 		fb_whole_score_node = Firebase.CreateNew(fb_whole_score_node_string);
-		fb_whole_score_node.ValueUpdated += ( sender, e ) =>
+		fb_whole_score_node.ValueUpdated += whole_score_listener = ( sender, e ) =>
 		{
 			whole_score_updated(e);
 		};
 
 		fb_my_score_node = Firebase.CreateNew(fb_player_score_node_string).Child(myID);
-		fb_my_score_node.ValueUpdated += ( sender, e ) =>
+		fb_my_score_node.ValueUpdated += my_score_listener = ( sender, e ) =>
 		{
 			my_score_updated(e);
 		};
@@ -318,12 +319,15 @@ public class Main : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The banner is destroyed before leaving this scene, because it is created again on the next
-	/// Start.
+	/// The ads and the score listeners are released before leaving this scene, because they are created
+	/// again on the next Start.
 	/// </summary>
 	private void load_play_scene()
 	{
 		bannerView.Destroy();
+		interstitial.Destroy();
+		fb_whole_score_node.ValueUpdated -= whole_score_listener;
+		fb_my_score_node.ValueUpdated -= my_score_listener;
 		Application.LoadLevel("Game");
 	}
 }
