@@ -79,8 +79,9 @@ public class Airplane : MonoBehaviour {
       Score_window.enabled = false;
 
       // Must be reset here, or the next round would start with the false value left by the
-      // previous death.
+      // previous death, or in its slow motion when the round was left before NewSceneLoad ended.
       Cat_Alive = true;
+      Time.timeScale = 1.0f;
 
     }
 

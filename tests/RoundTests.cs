@@ -167,6 +167,13 @@ public class RoundTests : Play
 			Assert.Equal((1f, true, true, true), end());
 			Assert.Equal("" + GameManager.Score, text("Game_end_score"));
 		}
+
+		// leaving during the slow motion does not carry it into the next round
+		start_round();
+		wait_for("Enemy_item");
+		run("hit Player Enemy_item", "key escape", "wait 0.04");
+		start_round();
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
