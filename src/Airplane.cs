@@ -205,7 +205,7 @@ public class Airplane : MonoBehaviour {
 
 
     void init_fb_network_check() {
-        fb_test_node = global::Firebase.CreateNew( fb_test_node_string );
+        fb_test_node = Firebase.CreateNew( fb_test_node_string );
         fb_test_node.ValueUpdated += delegate(object sender, ChangedEventArgs e)
             { fb_received(e); };
 
@@ -241,12 +241,12 @@ public class Airplane : MonoBehaviour {
 
         Debug.Log( "init_fb_node" );
 
-        fb_whole_score_node = global::Firebase.CreateNew( fb_whole_score_node_string );
+        fb_whole_score_node = Firebase.CreateNew( fb_whole_score_node_string );
         fb_whole_score_node.ValueUpdated += delegate(object sender, ChangedEventArgs e)
             { whole_score_updated(e); };
 
         // Personal scores live under a child named after myID.
-        fb_my_score_node = global::Firebase.CreateNew( fb_player_score_node_string ).Child(myID);
+        fb_my_score_node = Firebase.CreateNew( fb_player_score_node_string ).Child(myID);
         fb_my_score_node.ValueUpdated += delegate(object sender, ChangedEventArgs e)
             { my_score_updated(e); };
     }
