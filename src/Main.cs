@@ -232,17 +232,17 @@ public class Main : MonoBehaviour {
 	/// </summary>
 	private int get_score(ChangedEventArgs e, string node_name_1, string node_name_2)
 	{
-		string temp_string = string.Empty;
-		int temp_int = 0;
+		string score_str = string.Empty;
+		int value = 0;
 		
-		temp_string = e.DataSnapshot.Child(node_name_1).Child(node_name_2).StringValue;
+		score_str = e.DataSnapshot.Child(node_name_1).Child(node_name_2).StringValue;
 		
-		if( ! string.IsNullOrEmpty(temp_string) )
+		if( ! string.IsNullOrEmpty(score_str) )
 		{
-			temp_int = int.Parse(temp_string);
+			value = int.Parse(score_str);
 		}
 		
-		return temp_int;	
+		return value;	
 	}
 
 	private void show_admob_banner()
