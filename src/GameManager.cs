@@ -57,7 +57,7 @@ public class GameManager : MonoBehaviour
         // spawn.
         StartCoroutine(CreateEnemy_Boss());
         StartCoroutine(CreateEnemy_Bullet());
-        StartCoroutine(CreateEnemy_Item_2());
+        StartCoroutine(CreateEnemy_Bubble_Item());
 
         // Score, stage and speeds are static and outlive the scene, so every round resets them
         // here.
@@ -185,7 +185,7 @@ public class GameManager : MonoBehaviour
       }
   }
 
-  IEnumerator CreateEnemy_Item_2 ( )
+  IEnumerator CreateEnemy_Bubble_Item ( )
   {
       while (true)
       {
